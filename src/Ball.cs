@@ -43,12 +43,11 @@ public class Ball : MonoBehaviour
     private Vector2 StartPosition;
 
     /// <summary>
-    /// True while the body sits less than 0.2 units below its start height, or anywhere above it,
-    /// so it reads true before the ball has fallen.
+    /// True once the body has fallen more than 0.2 units below its start height.
     /// </summary>
     public bool bHaveMoved
     {
-        get { return ((rigidbody.position - StartPosition).y < 0.2f); }
+        get { return ((rigidbody.position - StartPosition).y < -0.2f); }
     }
 
     private void Awake()

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GameLogic : MonoBehaviour
+{
+    public static GameLogic instance;
+
+    [SerializeField] public List<BallDescritpion> BallDescriptions = new List<BallDescritpion>();
+    [SerializeField] public AudioSource BallDropSfx;
+    [SerializeField] public AudioClip BallDropSoundLow;
+    [SerializeField] public AudioClip BallDropSoundHigh;
+
+    private void Awake()
+    {
+        instance = this;
+    }
+}
