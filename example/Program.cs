@@ -45,6 +45,7 @@ for (int i = 0; i < 3; i++)
     Console.WriteLine("ball " + i + ": landed, moved " + balls[i].bHaveMoved + ", drop sound " + GameLogic.instance.BallDropSfx.clip.name);
     balls[i].gameObject.SendMessage("OnMouseOver");
     balls[i].Select();
+    Console.WriteLine("ball " + i + ": selected, drag sound " + balls[i].dragSfx.isPlaying);
 }
 
 var circle = Scene.Circle();
@@ -94,5 +95,5 @@ end.buttonAnimation.gameObject.SendMessage("OnAnimationEnd");
 
 Scene.TestMusicGap();
 var rotate = Scene.TestRotate();
-Loop.Run(1.5f);
+Loop.Run(2.25f);
 Console.WriteLine("rotate: angle " + rotate.transform.rotation.eulerAngles.z.ToString("0"));
