@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's player loop: the host (the example or a test) steps the frames.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
