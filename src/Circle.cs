@@ -6,7 +6,7 @@ public class Circle : MonoBehaviour
     [SerializeField] public Material CircleMaterial;
     [SerializeField] public float MinimalRadius;
     [SerializeField] public Color BaseColor;
-    [SerializeField] public float ThetaScale;
+    [SerializeField] public float ThetaScale = 0.1f;
     [SerializeField] public List<LineRenderer> lineRenderers = new List<LineRenderer>();
     [SerializeField] public float CircleWidth;
     [SerializeField] public float RadiusDelta;

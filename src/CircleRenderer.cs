@@ -9,7 +9,7 @@ public class CircleRenderer : MonoBehaviour
     [SerializeField] public float radius;
     [SerializeField] public float width;
     [SerializeField] public Color color;
-    [SerializeField] public float thetaScale;
+    [SerializeField] public float thetaScale = 0.1f;
 
     void Update ()
     {

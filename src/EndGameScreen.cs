@@ -174,7 +174,7 @@ public class EndGameScreen : MonoBehaviour
                     //random % 
                     var randomNumber = UnityEngine.Random.Range(0, 100);
                     Debug.Log("Random ads value= " + randomNumber);
-                    if (randomNumber > this.RandomAdsShowPercentage)
+                    if (randomNumber >= this.RandomAdsShowPercentage)
                     {
                         fadeoutAnimation.Play("EndGameScreenFadeOut");
                         buttonAnimation.Play("ButtonBoomAnimation");
