@@ -35,7 +35,7 @@ for (int i = 0; i < 3; i++)
 {
     balls[i] = Scene.Ball(i, new Vector3(i - 1, 4, 0));
     balls[i].OnBallHovered = ball => Console.WriteLine("ball " + ball.BallId + ": hovered");
-    balls[i].onDestoyed = () => game.UpdateScore(score += 10);
+    balls[i].onDestroyed = () => game.UpdateScore(score += 10);
 }
 Loop.Step(0.02f);
 for (int i = 0; i < 3; i++)

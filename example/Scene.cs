@@ -62,7 +62,7 @@ public static class Scene
         logic.BallDropSoundHigh = Sound("BallDropHigh");
         for (int i = 0; i < 3; i++)
         {
-            logic.BallDescriptions.Add(new BallDescritpion
+            logic.BallDescriptions.Add(new BallDescription
             {
                 BallSprite = new Sprite(), GlowedBallSprite = new Sprite(), BallTailSprite = new Sprite(),
                 BallTailAnchorSprite = new Sprite(), BallBoomSprite = new Sprite(), BallBigBoomSprite = new Sprite(),

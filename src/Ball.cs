@@ -33,7 +33,7 @@ public class Ball : MonoBehaviour
     [SerializeField] private bool bIsSelected;
 
     [SerializeField] public int BallId;
-    public BallDescritpion description;
+    public BallDescription description;
     [SerializeField] public float BallRadius;
     [SerializeField] public Vector3 DropSpeed;
 
@@ -135,7 +135,7 @@ public class Ball : MonoBehaviour
         spriteRenderer.sprite = GameLogic.instance.BallDescriptions[BallId].BallSprite;
     }
 
-    public System.Action onDestoyed;
+    public System.Action onDestroyed;
     
     public void DestroyBall()
     {
@@ -192,8 +192,8 @@ public class Ball : MonoBehaviour
     /// </summary>
     public void DestroyBallFinish()
     {
-        if (onDestoyed != null)
-            onDestoyed();
+        if (onDestroyed != null)
+            onDestroyed();
         Destroy(gameObject);
     }
 }

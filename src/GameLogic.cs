@@ -5,7 +5,7 @@ public class GameLogic : MonoBehaviour
 {
     public static GameLogic instance;
 
-    [SerializeField] public List<BallDescritpion> BallDescriptions = new List<BallDescritpion>();
+    [SerializeField] public List<BallDescription> BallDescriptions = new List<BallDescription>();
     [SerializeField] public AudioSource BallDropSfx;
     [SerializeField] public AudioClip BallDropSoundLow;
     [SerializeField] public AudioClip BallDropSoundHigh;

@@ -13,7 +13,7 @@ public class GameScreen : MonoBehaviour {
     [SerializeField]
     public Animation animation;
 
-    bool bScoreIsChaning;
+    bool bScoreIsChanging;
     int  NewScore;
 
     private void Awake() {
@@ -33,10 +33,10 @@ public class GameScreen : MonoBehaviour {
         textScore.gameObject.SetActive(true);
         // Calls made while the animation runs only replace NewScore, so the last score wins and
         // the animation is not restarted.
-        if (!bScoreIsChaning) {
+        if (!bScoreIsChanging) {
             animation.Play();
         }
-        bScoreIsChaning = true;
+        bScoreIsChanging = true;
         NewScore = Score;
     }
 
@@ -45,6 +45,6 @@ public class GameScreen : MonoBehaviour {
     /// </summary>
     public void OnScoreChange() {
         textScore.text = NewScore.ToString();
-        bScoreIsChaning = false;
+        bScoreIsChanging = false;
     }
 }

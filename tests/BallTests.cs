@@ -66,7 +66,7 @@ public class BallTests
         var falling = Started(2, 3);
         var blackHole = Started(0, 1);
         blackHole.bIsStatic = true;
-        blackHole.onDestoyed = () => calls++;
+        blackHole.onDestroyed = () => calls++;
         falling.DestroyBall(0.5f);
         blackHole.DestroyBall(0.5f);
         Loop.Run(0.4f);

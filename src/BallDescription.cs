@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public class BallDescritpion
+public class BallDescription
 {
     public Sprite BallSprite;
     public Sprite GlowedBallSprite;
