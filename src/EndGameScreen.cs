@@ -100,11 +100,11 @@ public class EndGameScreen : MonoBehaviour
 
     void FadeInCirlce(CircleRenderer r)
     {
-        var originalAlpha = r.color;
-        var resultColor = originalAlpha;
+        var startColor = r.color;
+        var resultColor = startColor;
         // Keeps the current colour as the target, starts at alpha 0 and fades back in over 0.5 s.
-        originalAlpha.a = 0f;
-        r.color = originalAlpha;
+        startColor.a = 0f;
+        r.color = startColor;
         DOTween.To(() => r.color, v => r.color = v, resultColor, .5f);
     }
 

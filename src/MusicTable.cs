@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 public static class MusicTable
 {
-    public static List<MusicNode> Stuff;
+    public static List<MusicNode> Nodes;
 
     /// <summary>
     /// Each node names the next by transitionName; the graph cycles from D2 back to B1, never
@@ -10,8 +10,8 @@ public static class MusicTable
     /// </summary>
     static MusicTable()
     {
-        List<MusicNode> stuff = new List<MusicNode>();
-        stuff.Add(new MusicNode
+        List<MusicNode> nodes = new List<MusicNode>();
+        nodes.Add(new MusicNode
         {
             name = "A1-loop",
             index = 0,
@@ -21,13 +21,13 @@ public static class MusicTable
         
         // A transitionScore of 0 marks an advancing segment, which passes on to its successor
         // without a score threshold.
-        stuff.Add(new MusicNode{name = "A2-advancing", index= 1, transitionScore = 0, transitionName = "B1-loop"});
-        stuff.Add(new MusicNode{name = "B1-loop", index= 2, transitionScore = 160, transitionName = "C1-loop"});
-        stuff.Add(new MusicNode{name = "C1-loop", index= 3, transitionScore = 240, transitionName = "C2-advancing"});
-        stuff.Add(new MusicNode{name = "C2-advancing", index= 4, transitionScore = 0, transitionName = "D1-loop"});
-        stuff.Add(new MusicNode{name = "D1-loop", index= 5, transitionScore = 320, transitionName = "D2-advancing"});
-        stuff.Add(new MusicNode{name = "D2-advancing", index= 6, transitionScore = 0, transitionName = "B1-loop"});
+        nodes.Add(new MusicNode{name = "A2-advancing", index= 1, transitionScore = 0, transitionName = "B1-loop"});
+        nodes.Add(new MusicNode{name = "B1-loop", index= 2, transitionScore = 160, transitionName = "C1-loop"});
+        nodes.Add(new MusicNode{name = "C1-loop", index= 3, transitionScore = 240, transitionName = "C2-advancing"});
+        nodes.Add(new MusicNode{name = "C2-advancing", index= 4, transitionScore = 0, transitionName = "D1-loop"});
+        nodes.Add(new MusicNode{name = "D1-loop", index= 5, transitionScore = 320, transitionName = "D2-advancing"});
+        nodes.Add(new MusicNode{name = "D2-advancing", index= 6, transitionScore = 0, transitionName = "B1-loop"});
 
-        Stuff = stuff;
+        Nodes = nodes;
     }
 };

@@ -97,11 +97,11 @@ public class ScreenTests
     [Fact]
     public void MusicTableCyclesFromDBackToB()
     {
-        var node = MusicTable.Stuff[0];
+        var node = MusicTable.Nodes[0];
         var visited = "";
         for (int i = 0; i < 7; i++)
         {
-            node = MusicTable.Stuff.Find(next => next.name == node.transitionName);
+            node = MusicTable.Nodes.Find(next => next.name == node.transitionName);
             visited += node.index;
         }
         Assert.Equal("1234562", visited);
