@@ -157,7 +157,7 @@ public class EndGameScreen : MonoBehaviour
 
             // Uses the first touch on devices and the mouse otherwise. Needs a camera tagged
             // MainCamera.
-            var point = Input.touchCount > 0 ? (Vector2)Input.GetTouch(0).position : (Vector2)Input.mousePosition;
+            var point = Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
             var touchPoint = (Vector2)Camera.main.ScreenToWorldPoint(point);
             var hitCollider = circleCollider.OverlapPoint(touchPoint);
 

@@ -34,9 +34,9 @@ public class SplashScreen : MonoBehaviour
 
     void StartFadeIn() {
         // The circle fades in at once; text and icon follow 0.5 s later.
-        var tween = hintText.DOFade(1, 1).SetDelay(0.5f);
-        var tween2 = hintIcon.DOFade(1, 1).SetDelay(0.5f);
-        var tween3 = hintCircle.DOFade(1, 1);
+        hintText.DOFade(1, 1).SetDelay(0.5f);
+        hintIcon.DOFade(1, 1).SetDelay(0.5f);
+        hintCircle.DOFade(1, 1);
 
         // Fade-out begins at 4.5 s after Start, and the callback comes at 6.5 s, 1 s after the
         // fades end.
@@ -44,9 +44,9 @@ public class SplashScreen : MonoBehaviour
     }
 
     void StartFadeOut() {
-        var tween2 = hintIcon.DOFade(0, 1);
-        var tween = hintText.DOFade(0, 1);
-        var tween3 = hintCircle.DOFade(0, 1);
+        hintIcon.DOFade(0, 1);
+        hintText.DOFade(0, 1);
+        hintCircle.DOFade(0, 1);
 
         Invoke("OnAnimationEnd", 2);
     }
